@@ -1,0 +1,10 @@
+namespace ControlLib
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    class SpinnerViewModel
+    {
+        
+    }
+}
