@@ -156,14 +156,12 @@ namespace ControlLib
         }
 
         /// <summary>
-        /// Raises AuthenticationChange before updating the derived flags, so a handler reading
+        /// Raises AuthenticationChange after updating the derived flags, so a handler reading
         /// WindowsCredentials, UserNamePasswordCredentials or IsActiveDirectoryAuthentication
-        /// during the event sees the previous values.
+        /// during the event sees the new values.
         /// </summary>
         private void CbAuthentication_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            this.AuthenticationChange?.Invoke(this, new EventArgs());
-
             // Also update the Authentication Properties from combox selected item
             this.WindowsCredentials = AuthenticationMethod.Equals(ServerCredentialsEx.WindowsAuthentication) ? true : false;
             this.UserNamePasswordCredentials = AuthenticationMethod.Equals(ServerCredentialsEx.SqlAuthentication) ? true : false;
@@ -212,6 +210,8 @@ namespace ControlLib
                     this.tbPassword.SetValue(IsEnabledProperty, false);
                 }
             }
+
+            this.AuthenticationChange?.Invoke(this, new EventArgs());
         }
 
         /// <summary>
