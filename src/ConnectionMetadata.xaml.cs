@@ -14,6 +14,16 @@ namespace ControlLib
         {
             InitializeComponent();
             DataContext = new ConnectionMetadataViewModel();
+            // The grow-by spinner is joined to the view model: the model's value is shown on load,
+            // and every change of the spinner's value is written back.
+            Loaded += (sender, e) => tbGrowByValue.SpinnerValue = (int)((ConnectionMetadataViewModel)DataContext).GrowByValue;
+            tbGrowByValue.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == nameof(Spinner.SpinnerValue))
+                {
+                    ((ConnectionMetadataViewModel)DataContext).GrowByValue = tbGrowByValue.SpinnerValue;
+                }
+            };
         }
     }
 
