@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ControlLib;
 using Xunit;
 
 namespace ControlLib.Tests
