@@ -225,8 +225,8 @@ namespace ControlLib
         }
 
         /// <summary>
-        /// Assigning the hidden text box fires TbPasswordHidden_TextChanged, which writes the same
-        /// password back; the PasswordBox ignores an unchanged value, so this does not loop.
+        /// Assigning the hidden text box fires TbPasswordHidden_TextChanged, which leaves the
+        /// PasswordBox alone when it already holds that password, so the caret stays put.
         /// </summary>
         private void tbPassword_PasswordChanged(object sender, RoutedEventArgs e)
         {
@@ -235,13 +235,16 @@ namespace ControlLib
         }
 
         /// <summary>
-        /// Lets a value set through PasswordText reach the PasswordBox, then moves the caret to the
-        /// end so typing continues after the existing characters.
+        /// Lets a new value set through PasswordText reach the PasswordBox, then moves the caret to
+        /// the end so typing continues after the existing characters.
         /// </summary>
         private void TbPasswordHidden_TextChanged(object sender, TextChangedEventArgs e)
         {
-            this.tbPassword.Password = this.tbPasswordHidden.Text;
-            this.tbPassword.Select(this.tbPassword.Password.Length, 0);            
+            if (this.tbPassword.Password != this.tbPasswordHidden.Text)
+            {
+                this.tbPassword.Password = this.tbPasswordHidden.Text;
+                this.tbPassword.Select(this.tbPassword.Password.Length, 0);
+            }
         }
 
         /// <summary>
