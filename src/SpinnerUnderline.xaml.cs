@@ -193,15 +193,18 @@ public partial class SpinnerUnderline : UserControl
 
     /// <summary>
     /// Strips every non-digit, which also removes a minus sign, so negative values cannot be typed.
-    /// Setting Text raises TextChanged again; the second pass finds nothing to strip.
+    /// Setting Text raises TextChanged again; the second pass finds nothing to strip. Setting Text
+    /// also moves the caret to the start, so it is put back after the same digit.
     /// </summary>
     private void TbNumericOnly_TextChanged(object sender, TextChangedEventArgs e)
     {
         var tb   = (TextBox)sender;
         var oldS = tb.Text;
+        var caret = Regex.Replace(oldS.Substring(0, tb.CaretIndex), @"[^0-9]", "").Length;
 
         var s       = Regex.Replace(oldS, @"[^0-9]", "");
         tb.Text = s;
+        tb.CaretIndex = caret;
     }
 
     /// <summary>
