@@ -163,11 +163,11 @@ namespace ControlLib
         private void CbAuthentication_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Also update the Authentication Properties from combox selected item
-            this.WindowsCredentials = AuthenticationMethod == ServerCredentialsEx.WindowsAuthentication ? true : false;
-            this.UserNamePasswordCredentials = AuthenticationMethod == ServerCredentialsEx.SqlAuthentication ? true : false;
+            this.WindowsCredentials = AuthenticationMethod == ServerCredentialsEx.WindowsAuthentication;
+            this.UserNamePasswordCredentials = AuthenticationMethod == ServerCredentialsEx.SqlAuthentication;
             // Any method other than Windows and SQL Server counts as directory-based.
-            this.IsActiveDirectoryAuthentication = AuthenticationMethod == ServerCredentialsEx.WindowsAuthentication
-                || AuthenticationMethod == ServerCredentialsEx.SqlAuthentication ? false : true;
+            this.IsActiveDirectoryAuthentication = !(AuthenticationMethod == ServerCredentialsEx.WindowsAuthentication
+                || AuthenticationMethod == ServerCredentialsEx.SqlAuthentication);
 
             // For case the AuthenticationMethod is change by way other the selection Combox
             if (!string.IsNullOrEmpty(AuthenticationMethod))
