@@ -27,7 +27,7 @@ public class ValueRange : ValidationRule
             var s = (String)value;
             if (s.Length > 0)
             {
-                v = int.Parse((String)value);
+                v = int.Parse(s);
             }
         }
         catch (Exception ex)
