@@ -11,9 +11,7 @@ public static class PasswordBoxExtensions
     /// </summary>
     public static void Select(this PasswordBox PwdBox, int start, int length)
     {
-        // This instance is used only to look up the method; the call itself goes to PwdBox.
-        var passwordReveal = new PasswordBox();
-        var selection = passwordReveal.GetType().GetMethod("Select", BindingFlags.NonPublic | BindingFlags.Instance);
+        var selection = typeof(PasswordBox).GetMethod("Select", BindingFlags.NonPublic | BindingFlags.Instance);
         selection.Invoke(PwdBox, new object[] { start, length });
     }
 }
