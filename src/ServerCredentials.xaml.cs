@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
-using System.Runtime.CompilerServices;
-using System.Security;
 using System.Windows;
 using System.Windows.Controls;
 
